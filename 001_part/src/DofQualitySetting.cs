@@ -1,0 +1,5 @@
+[System.Serializable]
+public enum DofQualitySetting {
+	OnlyBackground = 1,
+	BackgroundAndForeground = 2,
+}

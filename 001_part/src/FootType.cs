@@ -1,0 +1,6 @@
+[System.Serializable]
+public enum FootType {
+	Player = 0,
+	Mech = 1,
+	Spider = 2,
+}
