@@ -46,7 +46,8 @@ namespace UnityEngine {
 			routines.Add((r.owner, r.routine, Time.time + ((r.routine.Current as WaitForSeconds)?.seconds ?? 0), frame));
 		}
 
-		public static void Frame () {
+		/// <summary>Runs one frame; true when it ended by loading a scene.</summary>
+		public static bool Frame () {
 			frame++;
 			Time.deltaTime = Time.timeScale / 60;
 			Time.time += Time.deltaTime;
@@ -55,7 +56,8 @@ namespace UnityEngine {
 				b.awoken = true;
 				Call(b, "Awake");
 			}
-			foreach (var b in behaviours.Where(b => b.enabled && !b.started)) {
+			// A script destroyed before its first frame (by its own Awake) never starts.
+			foreach (var b in behaviours.Where(b => b.enabled && !b.started && !destroys.Contains(b.gameObject))) {
 				b.started = true;
 				Call(b, "Start");
 			}
@@ -77,17 +79,18 @@ namespace UnityEngine {
 
 			foreach (var o in destroys.ToList()) Kill(o);
 			destroys.Clear();
-			if (load == null) return;
+			if (load == null) return false;
 			if (scenes.TryGetValue(load, out var build)) {
 				foreach (var g in objects.Where(g => !g.kept && g.transform.parent == null).ToList()) Kill(g);
 				touching.Clear();
 				Application.loadedLevelName = load;
 				load = null;
 				build();
-			} else {
-				Console.WriteLine("no scene " + load);
-				load = null;
+				return true;
 			}
+			Console.WriteLine("no scene " + load);
+			load = null;
+			return false;
 		}
 
 		/// <summary>A GameObject takes its components and children with it.</summary>

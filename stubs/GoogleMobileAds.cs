@@ -17,37 +17,35 @@ namespace GoogleMobileAds.Api {
 	public enum AdPosition { Bottom }
 
 	public class BannerView {
-		readonly string id;
 		public event EventHandler<EventArgs> OnAdLoaded;
-		public BannerView (string id, AdSize size, AdPosition position) { this.id = id; }
+		public BannerView (string id, AdSize size, AdPosition position) { }
 		public void LoadAd (AdRequest request) {
-			Console.WriteLine("ad: banner " + id + " loaded");
+			Console.WriteLine("ad: banner loaded");
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
 		}
-		public void Show () { Console.WriteLine("ad: banner " + id + " shows"); }
-		public void Hide () { Console.WriteLine("ad: banner " + id + " hidden"); }
-		public void Destroy () { Console.WriteLine("ad: banner " + id + " destroyed"); }
+		public void Show () { Console.WriteLine("ad: banner shows"); }
+		public void Hide () { Console.WriteLine("ad: banner hidden"); }
+		public void Destroy () { Console.WriteLine("ad: banner destroyed"); }
 	}
 
 	public class InterstitialAd {
-		readonly string id;
 		bool loaded;
 		public event EventHandler<EventArgs> OnAdClosed;
-		public InterstitialAd (string id) { this.id = id; }
+		public InterstitialAd (string id) { }
 		public void LoadAd (AdRequest request) {
 			loaded = true;
-			Console.WriteLine("ad: interstitial " + id + " loaded");
+			Console.WriteLine("ad: interstitial loaded");
 		}
 		public bool IsLoaded () { return loaded; }
 		/// <summary>Shows the ad; the viewer closes it at once.</summary>
 		public void Show () {
 			loaded = false;
-			Console.WriteLine("ad: interstitial " + id + " shows");
+			Console.WriteLine("ad: interstitial shows, and the viewer closes it");
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
 		public void Destroy () {
 			loaded = false;
-			Console.WriteLine("ad: interstitial " + id + " destroyed");
+			Console.WriteLine("ad: interstitial destroyed");
 		}
 	}
 }

@@ -58,6 +58,7 @@ public class GameController : MonoBehaviour {
 		// Must run after death is zeroed, because levelmanager overwrites death with the level's
 		// zombie total.
 		levelmanager();
+		clickbtn();
 	}
 	
 	public  void  Update (){

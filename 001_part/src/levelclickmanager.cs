@@ -26,6 +26,8 @@ public class levelclickmanager:MonoBehaviour {
 
 	public virtual void  Start (){
 
+		leveclick ();
+		levellock ();
 
 	}//start end
 
