@@ -128,6 +128,7 @@ public static class Program {
 		Make<scoringdata>("scoringdata").txtscore = Make<Text>("txtscore");
 
 		var camera = Make<Camera>("Main Camera").gameObject;
+		camera.AddComponent<shootzombie>();
 		var points = new[] { new Vector3(-6, 0, 18), new Vector3(0, 0, 25), new Vector3(6, 0, 15) }.Select(p => {
 			var point = new GameObject("spawnpoint").transform;
 			point.parent = camera.transform;

@@ -63,11 +63,10 @@ namespace UnityEngine {
 			}
 			foreach (var b in behaviours.Where(b => b.enabled && b.gameObject.activeInHierarchy)) Call(b, "Update");
 
-			var waiting = routines.ToList();
-			routines.Clear();
-			foreach (var r in waiting.Where(r => r.owner)) {
-				if (r.frame < frame && r.at <= Time.time) Resume(r);
-				else routines.Add(r);
+			// In the order they last waited; a coroutine ends with its object.
+			foreach (var r in routines.ToList().Where(r => !r.owner || r.frame < frame && r.at <= Time.time)) {
+				routines.Remove(r);
+				if (r.owner) Resume(r);
 			}
 
 			var colliders = Live<Collider>();

@@ -102,4 +102,96 @@ public class jobs {
 		Run("click btn_pause", "click btn_pus_home");
 		Assert.Equal(("homemanager", 1f), (Application.loadedLevelName, Time.timeScale));
 	}
+
+	static string Tap (GameObject target) {
+		var point = Camera.main.WorldToScreenPoint(target.transform.position);
+		return Run(FormattableString.Invariant($"tap {point.x} {point.y}"));
+	}
+
+	[Fact]
+	public void zombies_spawn_one_every_8_seconds_up_to_the_quota () {
+		PlayerPrefs.SetInt("level", 1);
+		Run("load gamemanager");
+		GameObject.FindWithTag("Player").GetComponent<Health>().health = 100;
+		Assert.Single(GameObject.FindGameObjectsWithTag("zombie"));
+		Run("wait 7.9");
+		Assert.Single(GameObject.FindGameObjectsWithTag("zombie"));
+		Run("wait 0.2");
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("zombie").Length);
+		Run("wait 40");
+		Assert.Equal(5, GameObject.FindGameObjectsWithTag("zombie").Length);
+	}
+
+	[Fact]
+	public void zombie_walks_up_attacks_shows_blood_and_kills_the_player () {
+		PlayerPrefs.SetInt("level", 1);
+		Run("load gamemanager", "wait 6.5");
+		var zombie = GameObject.FindWithTag("zombie");
+		var player = GameObject.FindWithTag("Player");
+		Assert.Equal("attack", zombie.GetComponent<Animation>().playing);
+		Assert.InRange(Vector3.Distance(zombie.transform.position, player.transform.position), 3.9f, 4.1f);
+		var health = player.GetComponent<Health>();
+		while (health.health == 0.01f) Run("wait 0.1");
+		Assert.Contains("bloodimg shows", Run("wait 0.1"));
+
+		var shown = Run("wait 6");
+		Assert.False(player);
+		Assert.Contains("screen levelfail; txtfailed \"No Bloods\"", shown);
+		Assert.DoesNotContain("zombie", shown);
+		Assert.DoesNotContain("bloodimg", Run("wait 1.3"));
+	}
+
+	[Fact]
+	public void a_tap_spends_a_bullet_and_kills_the_zombie_it_meets () {
+		PlayerPrefs.SetInt("level", 1);
+		Run("load gamemanager");
+		Run("tap 10 10");
+		Assert.Equal((19, 0), (GameController.bulletcount, GameController.zombieprefcount));
+		Tap(GameObject.FindWithTag("zombie"));
+		Assert.Empty(GameObject.FindGameObjectsWithTag("zombie"));
+		Assert.Equal((18, 1, 1), (GameController.bulletcount, GameController.zombieprefcount, scoringdata.score));
+		Assert.Contains("txtscore \"1/5\"", Run("wait 0.1"));
+	}
+
+	static void Win () {
+		while (GameController.zombieprefcount < GameController.death) {
+			foreach (var zombie in GameObject.FindGameObjectsWithTag("zombie")) Tap(zombie);
+			Run("wait 1");
+		}
+	}
+
+	[Fact]
+	public void winning_shows_completed_and_next_loads_the_next_level () {
+		PlayerPrefs.SetInt("level", 1);
+		Run("load gamemanager");
+		Win();
+		Assert.Contains("screen levelcompleted", Run("wait 0.1"));
+		Run("click btn_next", "wait 0.3");
+		Assert.Equal((2, 2, 2), (PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("levelup"), PlayerPrefs.GetInt("levelcomp")));
+		Assert.Equal(new Vector3(0.25f, 1.73f, 9.39f), Camera.main.transform.position);
+	}
+
+	[Fact]
+	public void bullets_at_zero_fail_the_level_and_remove_the_zombies () {
+		PlayerPrefs.SetInt("level", 1);
+		Run("load gamemanager");
+		var shown = Run(Enumerable.Repeat("tap 10 10", 21).ToArray());
+		Assert.Equal(0, GameController.bulletcount);
+		Assert.Contains("screen levelfail; txtfailed \" No Bullets\"", shown.Split('\n')[^3]);
+		Assert.DoesNotContain("zombie", shown.Split('\n')[^3]);
+
+		Run("click btn_go_retry");
+		Assert.Equal(20, GameController.bulletcount);
+		Run(Enumerable.Repeat("tap 10 10", 21).Append("click btn_go_home").ToArray());
+		Assert.Equal("homemanager", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void a_collider_entering_the_trigger_sends_the_die_signals () {
+		PlayerPrefs.SetInt("level", 1);
+		Run("load gamemanager");
+		var probe = new GameObject("probe").AddComponent<Collider>();
+		probe.transform.position = GameObject.Find("trigger").transform.position + new Vector3(0, 0, 3);
+		Assert.Contains("ad: interstitial shows", Run("wait 0.1"));
+	}
 }
