@@ -69,6 +69,7 @@ public class jobs {
 		Assert.Equal(0, PlayerPrefs.GetInt("level"));
 
 		var shown = Run("click level6");
+		Assert.Contains("gameobjectnamelockimage6", shown);
 		Assert.Contains("ad: interstitial shows", shown);
 		Assert.Equal(6, PlayerPrefs.GetInt("level"));
 		Assert.Equal("gamemanager", Application.loadedLevelName);
@@ -98,6 +99,12 @@ public class jobs {
 		Assert.Equal(time, Time.time);
 		Assert.DoesNotContain("screen levelpuase", Run("click btn_pus_play"));
 		Assert.Equal(1, Time.timeScale);
+
+		Run("click btn_pause", "tap 10 10", "click btn_pus_retry");
+		Assert.Equal((1f, 20), (Time.timeScale, GameController.bulletcount));
+		time = Time.time;
+		Assert.DoesNotContain("screen levelpuase", Run("wait 1"));
+		Assert.Equal(time + 1, Time.time, 0.01f);
 
 		Run("click btn_pause", "click btn_pus_home");
 		Assert.Equal(("homemanager", 1f), (Application.loadedLevelName, Time.timeScale));
@@ -169,6 +176,13 @@ public class jobs {
 		Run("click btn_next", "wait 0.3");
 		Assert.Equal((2, 2, 2), (PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("levelup"), PlayerPrefs.GetInt("levelcomp")));
 		Assert.Equal(new Vector3(0.25f, 1.73f, 9.39f), Camera.main.transform.position);
+
+		// A replayed earlier level goes on to the level after it and leaves the highest reached.
+		PlayerPrefs.SetInt("levelup", 4);
+		Win();
+		Run("wait 0.1", "click btn_next", "wait 0.3");
+		Assert.Equal((3, 4), (PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("levelup")));
+		Assert.Equal(new Vector3(-15.39f, 0.75f, -113.98f), Camera.main.transform.position);
 	}
 
 	[Fact]

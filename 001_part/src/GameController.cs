@@ -320,10 +320,11 @@ public class GameController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reloads the scene without resetting timeScale, so a retry from the pause screen still has
-	/// time at 0.
+	/// Reloads the scene with time running, as home does, so a retry from the pause screen is not
+	/// left at timeScale 0.
 	/// </summary>
 	public  void  retry (){
+		Time.timeScale=1;
 		Application.LoadLevel ("gamemanager");
 	}
 	
@@ -334,7 +335,7 @@ public class GameController : MonoBehaviour {
 	public  IEnumerator  next (){
 		var mnh=PlayerPrefs.GetInt("level");
 		// Raises "levelup" only when the current level is the highest one reached; replaying an
-		// earlier level just saves it as "completed" + 1.
+		// earlier level just saves the next one as "level".
 		if(PlayerPrefs.GetInt("levelup")<=mnh){
 			// Example: at level 3 with levelup 3, "level", "levelup" and "levelcomp" all become 4.
 			mnh++;
@@ -347,7 +348,7 @@ public class GameController : MonoBehaviour {
 		}
 		else{
 			mnh++;
-			PlayerPrefs.SetInt ("completed",mnh);
+			PlayerPrefs.SetInt ("level",mnh);
 			yield return new WaitForSeconds(.2f);
 			Application.LoadLevel ("gamemanager");
 		}

@@ -201,7 +201,7 @@ public class levelclickmanager:MonoBehaviour {
 				btnlevel [5].onClick.AddListener (() => {
 
 				
-				Debug.Log ("gameobjectname" + lockimages[1].name);
+				Debug.Log ("gameobjectname" + lockimages[5].name);
 			
 				if ((lockimages [5].transform.GetChild (0).gameObject.active) == false) {
 								
