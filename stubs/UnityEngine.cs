@@ -49,7 +49,7 @@ namespace UnityEngine {
 			components.Add(new Transform { gameObject = this });
 			Engine.objects.Add(this);
 		}
-		public bool active { get { return activeSelf; } set { activeSelf = value; } }
+		public bool active { get { return activeSelf; } }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive (bool value) { activeSelf = value; }
 		public T GetComponent<T> () { return components.OfType<T>().FirstOrDefault(); }
