@@ -58,6 +58,9 @@ public class jobs {
 		shown = Run("load levelmanager");
 		Assert.DoesNotContain("lockimage3 locked", shown);
 		Assert.Contains("lockimage4 locked; lockimage5 locked; lockimage6 locked; lockimage7 locked; lockimage8 locked; lockimage9 locked; lockimage10 locked;", shown);
+		// After level 10 is won and Next pressed, "levelcomp" is 11.
+		PlayerPrefs.SetInt("levelcomp", 11);
+		Assert.DoesNotContain("Exception", Run("load levelmanager"));
 	}
 
 	[Fact]

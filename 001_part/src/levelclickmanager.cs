@@ -60,8 +60,8 @@ public class levelclickmanager:MonoBehaviour {
 		i = 0;
 
 
-		// The saved count must not exceed lockimages.Length.
-		while (i < levelman) {
+		// A saved count past the last level (11 after level 10 is won) clears every lock.
+		while (i < levelman && i < lockimages.Length) {
 
 
 
