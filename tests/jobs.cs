@@ -182,7 +182,10 @@ public class jobs {
 
 		// A replayed earlier level goes on to the level after it and leaves the highest reached.
 		PlayerPrefs.SetInt("levelup", 4);
+		// Ten misses leave level 2 five bullets for its five zombies: the last one wins.
+		Run(Enumerable.Repeat("tap 10 10", 10).ToArray());
 		Win();
+		Assert.Equal(0, GameController.bulletcount);
 		Run("wait 0.1", "click btn_next", "wait 0.3");
 		Assert.Equal((3, 4), (PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("levelup")));
 		Assert.Equal(new Vector3(-15.39f, 0.75f, -113.98f), Camera.main.transform.position);

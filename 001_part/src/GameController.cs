@@ -76,7 +76,7 @@ public class GameController : MonoBehaviour {
 			}
 		
 		}
-		else if(bulletcount == 0){
+		else if(bulletcount == 0 && zombieprefcount != death){
 			levelfail.GetComponent<Canvas>().enabled=true;
 			txtfailed.text=" No Bullets";
 			GameObject[] zombies = GameObject.FindGameObjectsWithTag("zombie");
