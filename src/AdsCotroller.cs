@@ -1,8 +1,6 @@
 using UnityEngine;
 using GoogleMobileAds.Api;
-using UnityEngine;
 using UnityEngine.Advertisements;
-using GoogleMobileAds.Api;
 using UnityEngine.UI;
 using AudienceNetwork;
 using System;
@@ -56,14 +54,14 @@ public class AdsCotroller : MonoBehaviour
 
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
-        bannerView.OnAdLoaded += HandleEventHandler;
+        bannerView.OnAdLoaded += HandleBannerLoaded;
 
 
         AdRequest request = new AdRequest.Builder().Build();
         bannerView.LoadAd(request);
     }
 
-    void HandleEventHandler(object sender, EventArgs e)
+    void HandleBannerLoaded(object sender, EventArgs e)
     {
         // The banner is hidden as soon as it loads; it appears only after ShowAdsBnner.
         bannerView.Hide();
@@ -75,7 +73,7 @@ public class AdsCotroller : MonoBehaviour
 
         // Initialize an InterstitialAd.
         interstitial = new InterstitialAd(adUnitId);
-        interstitial.OnAdClosed += HandleEventHandler1;
+        interstitial.OnAdClosed += HandleInterstitialClosed;
 
         // Create an empty ad request.
         request = new AdRequest.Builder().Build();
@@ -83,7 +81,7 @@ public class AdsCotroller : MonoBehaviour
         interstitial.LoadAd(request);
     }
 
-    void HandleEventHandler1(object sender, EventArgs e)
+    void HandleInterstitialClosed(object sender, EventArgs e)
     {
         // A closed interstitial is destroyed and a new one is loaded, so the next ShowAds call has
         // a fresh ad.
