@@ -57,11 +57,10 @@ public class movingzombie : MonoBehaviour {
 		// between 1 and about 1.71.
 		zapNoise = new Vector3( Random.Range(-1.0f, 1.0f), 0, Random.Range(-1.0f, 1.0f)) * 0.5f;
 		if (targetHealth) {
-			var targetHeal = target.transform.GetComponent<Health> ();
-			// The target can be destroyed during this wait, and targetHeal is used after it
+			// The target can be destroyed during this wait, and targetHealth is used after it
 			// anyway.
 			yield return new WaitForSeconds (2);
-			StartCoroutine (targetHeal.bloodeffect ());
+			StartCoroutine (targetHealth.bloodeffect ());
 			targetHealth.Ondamagezombie (damageAmount / (1 + zapNoise.magnitude));
 		}
 	}
