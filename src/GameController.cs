@@ -333,22 +333,22 @@ public class GameController : MonoBehaviour {
 	/// timeScale is 0.
 	/// </summary>
 	public  IEnumerator  next (){
-		var mnh=PlayerPrefs.GetInt("level");
+		var level=PlayerPrefs.GetInt("level");
 		// Raises "levelup" only when the current level is the highest one reached; replaying an
 		// earlier level just saves the next one as "level".
-		if(PlayerPrefs.GetInt("levelup")<=mnh){
+		if(PlayerPrefs.GetInt("levelup")<=level){
 			// Example: at level 3 with levelup 3, "level", "levelup" and "levelcomp" all become 4.
-			mnh++;
-			PlayerPrefs.SetInt ("level",mnh);
-			PlayerPrefs.SetInt ("levelup",mnh);
-			PlayerPrefs.SetInt("levelcomp",mnh);
+			level++;
+			PlayerPrefs.SetInt ("level",level);
+			PlayerPrefs.SetInt ("levelup",level);
+			PlayerPrefs.SetInt("levelcomp",level);
 			yield return new WaitForSeconds(.2f);
 			Application.LoadLevel("gamemanager");
 			
 		}
 		else{
-			mnh++;
-			PlayerPrefs.SetInt ("level",mnh);
+			level++;
+			PlayerPrefs.SetInt ("level",level);
 			yield return new WaitForSeconds(.2f);
 			Application.LoadLevel ("gamemanager");
 		}
