@@ -7,15 +7,15 @@ using Xunit;
 // The engine's state is static, and AdsCotroller keeps its first manager for the whole run.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs of the program, through the example host as its start joins them.</summary>
-public class jobs {
+/// <summary>What the game does, through the example host as its start joins the scripts.</summary>
+public class gameplay {
 
 	static readonly string started;
 
 	// The program starts once, as its start does; each test then loads the scene it needs.
-	static jobs () { started = Capture(Program.Boot); }
+	static gameplay () { started = Capture(Program.Boot); }
 
-	public jobs () {
+	public gameplay () {
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
 	}
